@@ -1,0 +1,58 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Steering sensitivity from 1 (Very Slow) to 5 (Super Fast), stored in PlayerPrefs.
+/// </summary>
+public class SenstivitySettings : MonoBehaviour {
+    public Text settingText;
+    float sen;
+    public Slider slider;
+    public AudioSource source;
+	// Use this for initialization
+	void OnEnable () {
+        LoadSettings();
+	}
+
+    void LoadSettings()
+    {
+        // Before any value is saved this reads 0, so no label text is set and the slider is given
+        // 0.
+        sen = PlayerPrefs.GetInt("Senstivity");
+        slider.value = sen;
+        if(sen == 1)
+        {
+            settingText.text = "Very Slow";
+        }
+        else if (sen == 2)
+        {
+            settingText.text = "Slow";
+        }
+        else if (sen == 3)
+        {
+            settingText.text = "Normal";
+        }
+        else if (sen == 4)
+        {
+            settingText.text = "Fast";
+        }
+        else if (sen == 5)
+        {
+            settingText.text = "Super Fast";
+        }
+    }
+
+
+    public void Test()
+    {
+        if(source != null)
+        {
+            source.Play();
+        }
+
+        // The slider value is rounded to a whole step before saving, so a value of 2.6 is stored
+        // as 3 (Normal).
+        PlayerPrefs.SetInt("Senstivity", Mathf.RoundToInt(slider.value));
+        LoadSettings();
+    }
+}
