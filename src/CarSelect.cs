@@ -39,6 +39,8 @@ public class CarSelect : MonoBehaviour {
 		// unlocked so the player always owns one car.
 		if (PlayerPrefs.GetInt ("FirstRun") != 3) {
 			PlayerPrefs.SetInt ("Car0", 3);
+			// The first level is open from the start; LevelSelect and LevelCompleted count from it.
+			PlayerPrefs.SetInt ("LevelNum1", 1);
 			PlayerPrefs.SetInt ("FirstRun", 3);
 		}
 		// CarID defaults to 0 when unset; a saved value outside characters, charactersInfo or

@@ -365,7 +365,12 @@ public class GameStateManager : MonoBehaviour {
 		// In mission mode the player is spawned first, so each enemy can find it when getPlayer is
 		// called next.
 		if (PlayerPrefs.GetInt ("LevelMode") == 3) {
-			FindObjectOfType<LevelManager>().SpawnPlayer();
+			// A level with enemy waves is run by LevelManager1 instead of LevelManager.
+			if (FindObjectOfType<LevelManager1> ()) {
+				FindObjectOfType<LevelManager1> ().SpawnPlayer ();
+			} else {
+				FindObjectOfType<LevelManager>().SpawnPlayer();
+			}
 
 			GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
 
