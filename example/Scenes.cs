@@ -105,7 +105,8 @@ public static class Scenes
             manager.haveCutScene = i == 1 || i == 6;
             manager.mustWatchCutScene = i == 6;
         }
-        O("plane").tag = "Plane";
+        C<BoxCollider>("plane").tag = "Plane";
+        O("playerSpawnPosition").transform.position = new Vector3(0, 0, -10);
         var world = C<OpenWorld>("OpenWorld");
         loader.openWorld = world.gameObject;
         world.msg = "Explore the city and find a mission.";
