@@ -165,6 +165,7 @@ public static class Scenes
         enemy.particals = new[] { C<EllipsoidParticleEmitter>("particals[0]" + suffix) };
         enemy.Enmeyclip = new[] { AudioClip.Create("Enmeyclip[0]", 22050, 1, 44100, false) };
         C<TakeDamge>(name).enemey = enemy;
+        O("bulletSpawner" + suffix).transform.position = at + Vector3.up;
         Wire(enemy, suffix);
     }
 

@@ -9,7 +9,19 @@ using Xunit;
 /// <summary>Runs the game as the host does: a fresh start, then typed commands.</summary>
 public abstract class Play
 {
+    protected const string Car = "player[0](Clone)";
+
     protected Play() => Host.Start();
+
+    /// <summary>Loads MainLevel as LevelSelect would, in mission mode (3) or the open world (0).</summary>
+    protected static void Level(int id, int mode = 3, int progress = 20)
+    {
+        PlayerPrefs.SetInt("LevelMode", mode);
+        PlayerPrefs.SetInt("CarLevelID", id);
+        PlayerPrefs.SetInt("LevelNum1", progress);
+        Engine.LoadNow("MainLevel");
+        Do("wait 0.1");
+    }
 
     /// <summary>Runs the commands, one a line; returns what they printed.</summary>
     protected static string Do(string commands)

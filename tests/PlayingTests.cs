@@ -7,19 +7,7 @@ using Xunit;
 /// <summary>The playing jobs P1-P14, in MainLevel, MainLevelNight and Level Selection.</summary>
 public class PlayingTests : Play
 {
-    const string Car = "player[0](Clone)";
-
     static GameStateManager Game => GameStateManager.instance;
-
-    /// <summary>Loads MainLevel as LevelSelect would, in mission mode (3) or the open world (0).</summary>
-    static void Level(int id, int mode = 3, int progress = 20)
-    {
-        PlayerPrefs.SetInt("LevelMode", mode);
-        PlayerPrefs.SetInt("CarLevelID", id);
-        PlayerPrefs.SetInt("LevelNum1", progress);
-        Engine.LoadNow("MainLevel");
-        Do("wait 0.1");
-    }
 
     [Fact]
     public void P1_LevelStartShowsTheChosenLevelsObjective()
