@@ -40,6 +40,7 @@ public class MenuTests : Play
     {
         foreach (var (key, value) in new[] { ("Coins", 250), ("AmbientSound", 3), ("AmbientMusic", 1), ("Quality", 5), ("Resolution", 1080) })
             PlayerPrefs.SetInt(key, value);
+        Screen.sleepTimeout = 0;
         Reopen();
         Assert.Equal("250", TextOf("scoreText"));
         Assert.Equal(SleepTimeout.NeverSleep, Screen.sleepTimeout);

@@ -33,7 +33,7 @@ public class WorldTests : Play
         Assert.Equal((2f, 28f), (Agent.speed, Agent.destination.z));
         Do("move " + Car + " 3 0 35\nwait 0.6");
         Assert.True(Enemy.canShoot && Enemy.isPlayerShootMe && !Enemy.canChase);
-        Assert.True(Get<splineMove>("EnemyAI").isPaused);
+        Assert.True(Get<splineMove>("EnemyAI").pausedUntil > Time.time);
         Vector3 toCar = Obj(Car).transform.position - Enemy.transform.position;
         Assert.InRange(Enemy.transform.forward.x * toCar.normalized.x + Enemy.transform.forward.z * toCar.normalized.z, 0.99f, 1.01f);
         Anim.SetBool("idle", false);
@@ -68,7 +68,7 @@ public class WorldTests : Play
         Fight();
         Do("click EnemyAI TakeDamgeEnemey 2");
         Assert.Equal((90f, 90f), (Enemy.currentHealth, Get<UnityEngine.UI.Slider>("healthBar").value));
-        Assert.True(Enemy.canChase && Get<splineMove>("EnemyAI").isPaused);
+        Assert.True(Enemy.canChase && Get<splineMove>("EnemyAI").pausedUntil > Time.time);
         Do("click EnemyAI TakeExplosionDamgeEnemey");
         Assert.InRange(Enemy.currentHealth, 84, 85);
         Assert.Single(Get<AudioSource>("Enemeysource").played);

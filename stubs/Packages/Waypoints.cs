@@ -8,8 +8,6 @@ namespace SWS
     {
         public float pausedUntil;
 
-        public bool isPaused => Time.time < pausedUntil;
-
         /// <summary>Stops the object's path movement for that many seconds.</summary>
         public void Pause(float seconds) => pausedUntil = Time.time + seconds;
     }
