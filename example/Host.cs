@@ -120,7 +120,7 @@ public static class Host
                 object v = f.GetValue(c);
                 if (v is UnityEngine.Object o) s.Append(" " + f.Name + "=" + (o ? o.name : "none"));
                 else if (v is IFormattable n) s.Append(" " + f.Name + "=" + n.ToString(null, Inv));
-                else if (v is string || v is bool || v is Vector3) s.Append(" " + f.Name + "=" + v);
+                else if (v is string || v is bool || v is Vector3 || v is Color) s.Append(" " + f.Name + "=" + v);
             }
         }
         return s.ToString();
