@@ -38,6 +38,7 @@ public static class Host
         int frames = 1;
         GameObject target = p.Length > 1 ? Find(p[1]) : null;
         if (p.Length > 1 && p[0] != "wait" && p[0] != "key" && target == null) return "no object " + p[1];
+        if (p[0] is "enter" or "exit" or "hit" && Find(p[2]) == null) return "no object " + p[2];
         switch (p[0])
         {
             case "click": Click(target, p[2], p.Length > 3 ? p[3] : null); break;

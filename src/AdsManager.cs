@@ -107,7 +107,15 @@ public class AdsManager : MonoBehaviour {
 	}
 
 	public void ShowUnityRewardedVideoForMainMenu(){
-		ShowUnityRewardedVideo (() => FindObjectOfType<MainMenu> ().YesMainMenuReward ());
+		// The mode screen in the Level Selection world uses this path too; it has no MainMenu.
+		ShowUnityRewardedVideo (() => {
+			MainMenu mainMenu = FindObjectOfType<MainMenu> ();
+			if (mainMenu != null) {
+				mainMenu.YesMainMenuReward ();
+			} else {
+				SelectionMood.instance.YesLevelSelectReward ();
+			}
+		});
 	}
 
 	/// <summary>

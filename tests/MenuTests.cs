@@ -77,6 +77,13 @@ public class MenuTests : Play
             Assert.Equal((before + 100).ToString(), TextOf(total));
             Assert.True(Shown("inappScreen") && Shown("yesRewardedVideo"));
         }
+        // The mode screen in the Level Selection world, where no MainMenu is.
+        Engine.LoadNow("Level Selection");
+        int had = Pref("Coins");
+        Assert.Contains("ad: unity rewardedVideo", Do("wait 0.1\nclick Levels[1] GetFreeCoins"));
+        Assert.Equal(had + 100, Pref("Coins"));
+        Assert.Equal((had + 100).ToString(), TextOf("scoreText"));
+        Assert.True(Shown("yesRewardedVideo"));
     }
 
     [Fact]
