@@ -138,7 +138,7 @@ public class GameStateManager : MonoBehaviour {
 		timecheck = false;
 		source = GetComponent<AudioSource> ();
 		timeBar.SetActive (true);
-		objectiveButtonSBG.SetActive (true);
+		objectiveButtonSBG.SetActive (!gameObjectivePanelWithCutScene.activeSelf);
 		rewardVideoBtn.SetActive (false);
 		pauseButton.SetActive(true);
 		CheckSoundToggles ();
@@ -152,6 +152,7 @@ public class GameStateManager : MonoBehaviour {
 	public void SetLevelObjectiveForCutScene(int getLevelCash, bool getUseTime , float getSeconds , float getMinutes , string getLevelObj , bool canSkipCutScene){
 		gameObjectiveScreen.SetActive (true);
 		gameObjectivePanelWithCutScene.SetActive (true);
+		objectiveButtonSBG.SetActive (false);
 		useTimeLimit = getUseTime;
 		levelCash = getLevelCash;
 		seconds = getSeconds;

@@ -28,8 +28,8 @@ public class HumanDeath : MonoBehaviour
     }
     void OnCollisionEnter(Collision other)
     {
-        // check is set on the first ball, vehicle, bullet or traffic hit, after which every later
-        // hit is ignored.
+        // check is set on the first ball, motorcycle, vehicle, bullet or traffic hit, after which
+        // every later hit is ignored.
         if(other.transform.tag=="Ball" && !check){
             check=true;
             GetComponent<Rigidbody>().AddForce((Vector3.forward+Vector3.up)*50, ForceMode.Impulse);
@@ -37,14 +37,15 @@ public class HumanDeath : MonoBehaviour
             check=true;
         }
         else if(other.transform.tag=="Motorcycle" && !check){
-            // Explosion of force 100 centred at world point (0,1,1) with radius 10, so bodies
-            // farther than 10 units from that point get no push.
-            GetComponent<Rigidbody>().AddExplosionForce(100, Vector3.up+Vector3.forward,10);
+            // Explosion of force 100 centred on the hitter with radius 10, pushing the body away
+            // from it.
+            GetComponent<Rigidbody>().AddExplosionForce(100, other.transform.position,10);
             GetComponent<Invector.v_AIMotor>().currentHealth=0;
             audio.Play();
+            check=true;
         }
         else if(other.transform.tag== "Vehicle" && !check || other.transform.tag=="PoliceCar" && !check || other.transform.tag =="myBullet"&&!check){//voiture qui va dans le npc
-            GetComponent<Rigidbody>().AddExplosionForce(100, Vector3.up+Vector3.forward,10);
+            GetComponent<Rigidbody>().AddExplosionForce(100, other.transform.position,10);
             audio.Play();
             Debug.Log(name);
             GetComponent<Invector.v_AIMotor>().currentHealth=0;
@@ -56,7 +57,7 @@ public class HumanDeath : MonoBehaviour
     /// </summary>
     void OnTriggerEnter(Collider other){
         if(other.transform.tag=="CarTraffic" && !check){//voiture qui va dans le npc
-            GetComponent<Rigidbody>().AddExplosionForce(100, Vector3.up+Vector3.forward,10);
+            GetComponent<Rigidbody>().AddExplosionForce(100, other.transform.position,10);
             GetComponent<Invector.v_AIMotor>().currentHealth=0;
             check=true;
         }

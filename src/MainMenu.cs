@@ -44,8 +44,7 @@ public class MainMenu : MonoBehaviour
         // Stops the screen from dimming while the game runs.
         Screen.sleepTimeout = SleepTimeout.NeverSleep;
         scoreText.text = PlayerPrefs.GetInt("Coins").ToString();
-        // Button sounds are played through the music object's AudioSource, not through buttonAS.
-        buttonAudioSource = musicAS.GetComponent<AudioSource>();
+        buttonAudioSource = buttonAS.GetComponent<AudioSource>();
         InitializeName();
         CheckFotInitialSound();
         CheckForQualitySettings();

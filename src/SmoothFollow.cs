@@ -1,5 +1,6 @@
 using UnityEngine;
 using Invector.CharacterController;
+[AddComponentMenu("Camera-Control/Smooth Follow")]
 public class SmoothFollow : MonoBehaviour
 {
     // The target we are following
@@ -15,7 +16,6 @@ public class SmoothFollow : MonoBehaviour
     public float heightDamping = 2.0f;
     public float rotationDamping = 3.0f;
 
-    [AddComponentMenu("Camera-Control/Smooth Follow")]
     void LateUpdate()
     {
         // Early out if we don't have a target

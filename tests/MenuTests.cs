@@ -27,6 +27,7 @@ public class MenuTests : Play
         Assert.True(Shown("nameInput") && Shown("okButton"));
         Assert.Contains("vibrate", Do("click MainMenu SetName"));
         Assert.True(Shown("nameDialouge"));
+        Assert.Equal((1, 0), (Get<AudioSource>("buttonAS").played.Count, Get<AudioSource>("musicAS").played.Count));
         Do("type nameInput Alex\nclick MainMenu SetName");
         Assert.Equal("Alex", PlayerPrefs.GetString("PlayerName"));
         Assert.Equal(3, Pref("NameSet"));

@@ -111,19 +111,16 @@ public class WorldTests : Play
     }
 
     [Fact]
-    public void E5_VehiclesExplodeOnlyWithinTheRadiusAndMotorcyclesRepeat()
+    public void E5_HittersThrowThePedestrianAwayFromThemOnce()
     {
-        Level(0, 0);
-        var body = Get<Rigidbody>("HumanDeath");
-        Do("hit HumanDeath Motorcycle\nhit HumanDeath Motorcycle");
-        Assert.Equal(2, Get<AudioSource>("audio").played.Count);
-        Assert.True(body.velocity.x > 0 && body.velocity.z > 0);
-        Level(0, 0);
-        body = Get<Rigidbody>("HumanDeath");
-        Do("move HumanDeath 20 0 0\nhit HumanDeath PoliceCar");
-        Assert.Equal((0, 0f), (Get<v_AIMotor>("HumanDeath").currentHealth, body.velocity.magnitude));
-        Do("hit HumanDeath Motorcycle");
-        Assert.Single(Get<AudioSource>("audio").played);
+        foreach (var (hitter, contact, sounds) in new[] { ("Motorcycle", "hit", 1), ("PoliceCar", "hit", 1), ("CarTraffic", "enter", 0) })
+        {
+            Level(0, 0);
+            Do($"move HumanDeath 20 0 0\nmove {hitter} 19 0 0\n{contact} HumanDeath {hitter}\n{contact} HumanDeath {hitter}");
+            Assert.Equal(0, Get<v_AIMotor>("HumanDeath").currentHealth);
+            Assert.Equal(new Vector3(90, 0, 0), Get<Rigidbody>("HumanDeath").velocity);
+            Assert.Equal(sounds, Get<AudioSource>("audio").played.Count);
+        }
     }
 
     [Fact]
