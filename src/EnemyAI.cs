@@ -206,7 +206,7 @@ public class EnemyAI : MonoBehaviour
                 splineMove move = GetComponent<splineMove>();
                 move.Pause(20);
             }
-            // Runs once, because iamDead then skips this whole block and DisalbeComponents turns
+            // Runs once, because iamDead then skips this whole block and DisableComponents turns
             // this script off.
             if (isDead)
             {
@@ -217,7 +217,7 @@ public class EnemyAI : MonoBehaviour
                 canShoot = false;
                 healthRoot.SetActive(false);
                 anim.SetTrigger("death");
-                DisalbeComponents();
+                DisableComponents();
                 Destroy(gameObject, 5f);
                 Invoke("EnemeyActivated", 6f);
 
@@ -286,7 +286,7 @@ public class EnemyAI : MonoBehaviour
     /// Turns off this script, the agent and any capsule, sphere or box collider, so the body stops
     /// moving and colliding.
     /// </summary>
-    private void DisalbeComponents()
+    private void DisableComponents()
     {
 
         GetComponent<EnemyAI>().enabled = false;

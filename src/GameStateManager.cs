@@ -225,7 +225,7 @@ public class GameStateManager : MonoBehaviour {
 		if (AdsManager.instance != null) {
 			if (AdsManager.instance.gameplayNativeReward) {
 				AdsManager.instance.gameplayNativeReward = false;
-				GoogleReawardPlayerNative();
+				GoogleRewardPlayerNative();
 			}
 			if (AdsManager.instance.skipLevelReward) {
 				AdsManager.instance.skipLevelReward = false;
@@ -286,18 +286,18 @@ public class GameStateManager : MonoBehaviour {
 		doubleReward.SetActive (false);
 		yesDoubleReward.SetActive (true);
 		// Pays 2× levelCash again in addition to the amount already awarded in LevelCompleted.
-		int temp = levelCash * 2;
-		PlayerPrefs.SetInt ("Coins", PlayerPrefs.GetInt ("Coins") + temp);
-		currentEarnedCash.text = "Cash earned : " + temp.ToString ();
+		int extraCash = levelCash * 2;
+		PlayerPrefs.SetInt ("Coins", PlayerPrefs.GetInt ("Coins") + extraCash);
+		currentEarnedCash.text = "Cash earned : " + extraCash.ToString ();
 	}
 
 	void GoogleRewardDouble( ){
 		inappScreen.SetActive (true);
 		doubleReward.SetActive (false);
 		yesDoubleReward.SetActive (true);
-		int temp = levelCash * 2;
-		PlayerPrefs.SetInt ("Coins", PlayerPrefs.GetInt ("Coins") + temp);
-		currentEarnedCash.text = "Cash earned : " + temp.ToString ();
+		int extraCash = levelCash * 2;
+		PlayerPrefs.SetInt ("Coins", PlayerPrefs.GetInt ("Coins") + extraCash);
+		currentEarnedCash.text = "Cash earned : " + extraCash.ToString ();
 	}
 
 	/// <summary>
@@ -557,7 +557,7 @@ public class GameStateManager : MonoBehaviour {
 		yesGameplayAd.SetActive (true);
 	}
 
-	void GoogleReawardPlayerNative(){
+	void GoogleRewardPlayerNative(){
 		PlayerPrefs.SetInt ("Coins", PlayerPrefs.GetInt ("Coins") + 100);
 		inappScreen.SetActive (true);
 		yesGameplayAd.SetActive (true);
@@ -674,7 +674,7 @@ public class GameStateManager : MonoBehaviour {
 			// Seconds count down as a float; the display floors them, so 9.7 shows as "09".
 			seconds -= Time.deltaTime;
 			string showMinutes;
-			string showSeoonds;
+			string showSeconds;
 			if (minutes < 10) {
 				showMinutes = "0" + minutes.ToString();
 			} else {
@@ -682,12 +682,12 @@ public class GameStateManager : MonoBehaviour {
 			}
 
 			if(seconds<10){
-				showSeoonds = "0"+Mathf.FloorToInt(seconds).ToString();
+				showSeconds = "0"+Mathf.FloorToInt(seconds).ToString();
 			}else{
-				showSeoonds = Mathf.FloorToInt(seconds).ToString();
+				showSeconds = Mathf.FloorToInt(seconds).ToString();
 			}
 
-			timeText.text = showMinutes + ":" + showSeoonds;
+			timeText.text = showMinutes + ":" + showSeconds;
 		}
 
 		// The alarm plays once, when 10 seconds remain in the last minute; alarmCheck is never

@@ -17,11 +17,11 @@ public class HumanDeath : MonoBehaviour
     {
         if(Input.GetKeyDown(KeyCode.F)){
             Debug.Log("cdlcnm;");
-            Test();
+            DebugKill();
         }
     }
 
-    private void Test(){
+    private void DebugKill(){
         // Debug kill: zeroes health, then launches the body with an impulse of 10000 forward-up.
         GetComponent<Invector.v_AIMotor>().currentHealth=0;
         GetComponent<Rigidbody>().AddForce((Vector3.forward*2+Vector3.up)*10000, ForceMode.Impulse);

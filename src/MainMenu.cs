@@ -22,7 +22,7 @@ public class MainMenu : MonoBehaviour
     public TextTyper nameText;
     public GameObject nameInput;
     public GameObject okButton;
-    string name;
+    string playerName;
 
 
 
@@ -46,7 +46,7 @@ public class MainMenu : MonoBehaviour
         scoreText.text = PlayerPrefs.GetInt("Coins").ToString();
         buttonAudioSource = buttonAS.GetComponent<AudioSource>();
         InitializeName();
-        CheckFotInitialSound();
+        CheckForInitialSound();
         CheckForQualitySettings();
         CheckForResolutionSetting();
     }
@@ -89,14 +89,14 @@ public class MainMenu : MonoBehaviour
         }
         else
         {
-            name = nameInput.GetComponent<InputField>().text;
-            PlayerPrefs.SetString("PlayerName", name);
+            playerName = nameInput.GetComponent<InputField>().text;
+            PlayerPrefs.SetString("PlayerName", playerName);
             PlayerPrefs.SetInt("NameSet", 3);
             nameDialouge.SetActive(false);
         }
     }
 
-    void CheckFotInitialSound()
+    void CheckForInitialSound()
     {
 
         // For both flags, 3 means on and any other value, including the default 0, means off.
@@ -122,20 +122,20 @@ public class MainMenu : MonoBehaviour
     {
         // Only the stored levels 0, 3 and 5 are applied. Any other value leaves the current
         // quality level unchanged.
-        int temp = PlayerPrefs.GetInt("Quality");
-        if (temp == 0)
+        int quality = PlayerPrefs.GetInt("Quality");
+        if (quality == 0)
         {
             // Passing false skips expensive changes such as anti-aliasing that need a device
             // reset.
-            QualitySettings.SetQualityLevel(temp, false);
+            QualitySettings.SetQualityLevel(quality, false);
         }
-        if (temp == 3)
+        if (quality == 3)
         {
-            QualitySettings.SetQualityLevel(temp, false);
+            QualitySettings.SetQualityLevel(quality, false);
         }
-        if (temp == 5)
+        if (quality == 5)
         {
-            QualitySettings.SetQualityLevel(temp, false);
+            QualitySettings.SetQualityLevel(quality, false);
         }
     }
 

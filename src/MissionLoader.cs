@@ -11,7 +11,7 @@ public class MissionLoader : MonoBehaviour {
 
     int levelCounter;
     public GameObject Don;
-    MeshRenderer mymeshrendrer;
+    MeshRenderer meshRenderer;
     public enum MissionsType
     {
         missionL, missionS
@@ -36,7 +36,7 @@ public class MissionLoader : MonoBehaviour {
     // Use this for initialization
     void Start ()
     {
-        mymeshrendrer = GetComponent<MeshRenderer>();
+        meshRenderer = GetComponent<MeshRenderer>();
         
         panel.SetActive(false);
         acceptButton.SetActive(false);
@@ -57,7 +57,7 @@ public class MissionLoader : MonoBehaviour {
         {
             GameStateManager.instance.fadeImg.SetActive(true);
             Don.SetActive(true);
-            mymeshrendrer.enabled = false;
+            meshRenderer.enabled = false;
             
             // Progress 0 and 1 both map to the first objective. From 2 to 10, objective
             // levelCounter - 1 is shown and CarLevelID is set to levelCounter - 1. Progress above
@@ -145,7 +145,7 @@ public class MissionLoader : MonoBehaviour {
         {
             GameStateManager.instance.fadeImg.SetActive(true);
             Don.SetActive(false);
-            mymeshrendrer.enabled = true;
+            meshRenderer.enabled = true;
             // Leaving the trigger cancels a pending ActiveButton, so Accept cannot appear after
             // the player has driven away.
             CancelInvoke();

@@ -14,12 +14,12 @@ public class OpenWorld : MonoBehaviour
         // CarID defaults to 0 when unset and must index into player. The spawn point is chosen at
         // random.
         int n = PlayerPrefs.GetInt("CarID");
-        int _spawnPosition = Random.Range(0, playerSpawnPosition.Length);
-        GameObject _playerInstance = Instantiate(player[n], playerSpawnPosition[_spawnPosition].position, playerSpawnPosition[_spawnPosition].rotation);
+        int spawnIndex = Random.Range(0, playerSpawnPosition.Length);
+        GameObject playerInstance = Instantiate(player[n], playerSpawnPosition[spawnIndex].position, playerSpawnPosition[spawnIndex].rotation);
 
-        FindObjectOfType<vControlAimCanvas>().SetPlayer(_playerInstance);
+        FindObjectOfType<vControlAimCanvas>().SetPlayer(playerInstance);
 
-        AIContoller.manager.SetPlayer(_playerInstance.transform);
+        AIContoller.manager.SetPlayer(playerInstance.transform);
     }
 
     void HideSpawnPositions()

@@ -56,10 +56,10 @@ public class PlayerHealthReduceWithEnemyBullet : MonoBehaviour
     /// </summary>
     void SetPlayerAsTarget()
     {
-        GameObject Player = GameObject.FindGameObjectWithTag("Player");
-        if (Player != null)
+        GameObject player = GameObject.FindGameObjectWithTag("Player");
+        if (player != null)
         {
-            target = Player.transform;
+            target = player.transform;
         }
 
     }

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 /// </summary>
 public class SenstivitySettings : MonoBehaviour {
     public Text settingText;
-    float sen;
+    float sensitivity;
     public Slider slider;
     public AudioSource source;
 	// Use this for initialization
@@ -18,25 +18,25 @@ public class SenstivitySettings : MonoBehaviour {
     {
         // Before any value is saved this reads 0, so no label text is set and the slider is given
         // 0.
-        sen = PlayerPrefs.GetInt("Senstivity");
-        slider.value = sen;
-        if(sen == 1)
+        sensitivity = PlayerPrefs.GetInt("Senstivity");
+        slider.value = sensitivity;
+        if(sensitivity == 1)
         {
             settingText.text = "Very Slow";
         }
-        else if (sen == 2)
+        else if (sensitivity == 2)
         {
             settingText.text = "Slow";
         }
-        else if (sen == 3)
+        else if (sensitivity == 3)
         {
             settingText.text = "Normal";
         }
-        else if (sen == 4)
+        else if (sensitivity == 4)
         {
             settingText.text = "Fast";
         }
-        else if (sen == 5)
+        else if (sensitivity == 5)
         {
             settingText.text = "Super Fast";
         }
