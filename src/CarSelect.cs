@@ -368,7 +368,7 @@ public class CarSelect : MonoBehaviour {
             if (ao.progress == 0.9f)
             {
                 loadingRadial.fillAmount = 1;
-                loadingText.text = 100 + "%";
+                loadingText.text = "100%";
                 ao.allowSceneActivation = true;
 
             }
@@ -389,7 +389,7 @@ public class CarSelect : MonoBehaviour {
             if (ao.progress == 0.9f)
             {
                 loadingRadial.fillAmount = 1;
-                loadingText.text = 100 + "%";
+                loadingText.text = "100%";
                 ao.allowSceneActivation = true;
 
             }

@@ -176,7 +176,7 @@ public class EnemyAI : MonoBehaviour
                 anim.SetBool("walk", false);
                 // Uses its own height as the target's y, so the enemy only turns around the
                 // vertical axis.
-                transform.LookAt(new Vector3(player.transform.position.x, transform.transform.position.y, player.transform.position.z));
+                transform.LookAt(new Vector3(player.transform.position.x, transform.position.y, player.transform.position.z));
                 // The "shoot" bool is raised only on the frame the timer runs out. With fireRate
                 // 0.5 that is about twice a second.
                 if (shootingTime <= 0)
@@ -203,8 +203,7 @@ public class EnemyAI : MonoBehaviour
 
                 // A splineMove must be on this object or this throws; its movement is paused every
                 // frame while shooting.
-                splineMove move = GetComponent<splineMove>();
-                move.Pause(20);
+                GetComponent<splineMove>().Pause(20);
             }
             // Runs once, because iamDead then skips this whole block and DisableComponents turns
             // this script off.
@@ -242,10 +241,9 @@ public class EnemyAI : MonoBehaviour
         source.Play();
         bulletSpawner.transform.LookAt(player.transform);
         Vector3 targetPos = player.transform.position + new Vector3(Random.Range(-inAccuracy, inAccuracy), Random.Range(0, inAccuracy / 2), 0) - bulletSpawner.transform.position;
-        Quaternion rotation = Quaternion.LookRotation(targetPos);
-        bulletSpawner.transform.rotation = rotation;
-        var _bullet = Instantiate(bullet, bulletSpawner.transform.position, bullet.transform.rotation) as Rigidbody;
-        _bullet.AddForce(bulletSpawner.transform.forward * bulletspeed, ForceMode.Impulse);
+        bulletSpawner.transform.rotation = Quaternion.LookRotation(targetPos);
+        Rigidbody firedBullet = Instantiate(bullet, bulletSpawner.transform.position, bullet.transform.rotation);
+        firedBullet.AddForce(bulletSpawner.transform.forward * bulletspeed, ForceMode.Impulse);
     }
 
     public void EnableSParticle()
@@ -401,6 +399,6 @@ public class EnemyAI : MonoBehaviour
     public void getPlayer()
     {
         // If no object is tagged Player, the lookup returns null and this throws.
-        player = GameObject.FindGameObjectWithTag("Player").gameObject;
+        player = GameObject.FindGameObjectWithTag("Player");
     }
 }

@@ -727,7 +727,7 @@ public class GameStateManager : MonoBehaviour {
 			// displayed as 100%.
 			if (ao.progress == 0.9f) {
 				loadingRadial.fillAmount = 1;
-				loadingText.text = (100).ToString () + "%";
+				loadingText.text = "100%";
 				ao.allowSceneActivation = true;
 			}
 			yield return null;
@@ -741,7 +741,7 @@ public class GameStateManager : MonoBehaviour {
 			loadingText.text = ((int)(ao.progress * 100f)).ToString () + "%";
 			if (ao.progress == 0.9f) {
 				loadingRadial.fillAmount = 1;
-				loadingText.text = (100).ToString () + "%";
+				loadingText.text = "100%";
 				ao.allowSceneActivation = true;
 			}
 			yield return null;

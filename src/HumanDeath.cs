@@ -8,7 +8,6 @@ public class HumanDeath : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {   
-        AudioSource m_MyAudioSource = GetComponent<AudioSource>();
         check= false;
     }
 
@@ -34,7 +33,6 @@ public class HumanDeath : MonoBehaviour
             check=true;
             GetComponent<Rigidbody>().AddForce((Vector3.forward+Vector3.up)*50, ForceMode.Impulse);
             GetComponent<Invector.v_AIMotor>().currentHealth=0;
-            check=true;
         }
         else if(other.transform.tag=="Motorcycle" && !check){
             // Explosion of force 100 centred on the hitter with radius 10, pushing the body away

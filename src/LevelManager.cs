@@ -46,10 +46,9 @@ public class LevelManager : MonoBehaviour {
 
 
 		// CarID indexes player directly, so it must be below player.Length.
-		int tempInt = PlayerPrefs.GetInt ("CarID");
-		GameObject temp = Instantiate (player [tempInt], playerSpawnPosition.position, playerSpawnPosition.rotation)as GameObject;
-		FindObjectOfType<vControlAimCanvas>().SetPlayer(temp);
-		AIContoller.manager.SetPlayer (temp.transform);
+		GameObject playerInstance = Instantiate (player [PlayerPrefs.GetInt ("CarID")], playerSpawnPosition.position, playerSpawnPosition.rotation);
+		FindObjectOfType<vControlAimCanvas>().SetPlayer(playerInstance);
+		AIContoller.manager.SetPlayer (playerInstance.transform);
 		// Waits one second so the spawned player is set up before the map and UI look it up.
 		Invoke ("waiter", 1);
 	}

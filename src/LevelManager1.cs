@@ -45,8 +45,7 @@ public class LevelManager1 : MonoBehaviour {
 		// Re-enables the spawn point before spawning the player. The enemy waves start only after
 		// the player exists.
 		spawnPoint.gameObject.SetActive (true);
-		int tempInt = PlayerPrefs.GetInt ("CarID");
-		GameObject temp = Instantiate (player [tempInt], spawnPoint.transform.position, spawnPoint.transform.rotation)as GameObject;
+		Instantiate (player [PlayerPrefs.GetInt ("CarID")], spawnPoint.position, spawnPoint.rotation);
 		Invoke ("method", 0);
 		enemyWaveSystem.SetActive (true);
 	} 

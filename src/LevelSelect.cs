@@ -279,7 +279,7 @@ public class LevelSelect : MonoBehaviour
             if (ao.progress == 0.9f)
             {
                 loadingRadial.fillAmount = 1;
-                loadingText.text = 100 + "%";
+                loadingText.text = "100%";
                 ao.allowSceneActivation = true;
             }
             yield return null;
@@ -298,7 +298,7 @@ public class LevelSelect : MonoBehaviour
             if (ao.progress == 0.9f)
             {
                 loadingRadial.fillAmount = 1;
-                loadingText.text = 100 + "%";
+                loadingText.text = "100%";
                 ao.allowSceneActivation = true;
             }
             yield return null;

@@ -9,11 +9,10 @@ public class LevelSelectionWorld : MonoBehaviour {
     public Transform playerInsPos;
 	// Use this for initialization
 	void Awake () {
-        int x = PlayerPrefs.GetInt("CarID");
         // The marker is hidden so only the spawned car is visible.
         playerInsPos.gameObject.SetActive(false);
         // CarID is used directly as an index, so it must be smaller than player.Length.
-        Instantiate(player[x], playerInsPos.position, playerInsPos.rotation);
+        Instantiate(player[PlayerPrefs.GetInt("CarID")], playerInsPos.position, playerInsPos.rotation);
         wholeLevel.SetActive(true);
 	}
 }

@@ -189,7 +189,7 @@ public class MissionLoader : MonoBehaviour {
             if (ao.progress == 0.9f)
             {
                 loadingRadial.fillAmount = 1;
-                loadingText.text = 100 + "%";
+                loadingText.text = "100%";
                 ao.allowSceneActivation = true;
             }
             yield return null;
@@ -206,7 +206,7 @@ public class MissionLoader : MonoBehaviour {
             loadingText.text = ((int)(ao.progress * 100)) + "%";
             if (ao.progress == 0.9f)
             {
-                loadingText.text = 100 + "%";
+                loadingText.text = "100%";
                 ao.allowSceneActivation = true;
             }
             yield return null;

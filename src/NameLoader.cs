@@ -8,8 +8,6 @@ public class NameLoader : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-        int id = PlayerPrefs.GetInt("CarID");
-        int temp = id + 1;
-		GetComponent<Text>().text = "Player  "+temp;
+		GetComponent<Text>().text = "Player  "+(PlayerPrefs.GetInt("CarID") + 1);
 	}
 }

@@ -13,9 +13,8 @@ public class OpenWorld : MonoBehaviour
         GameStateManager.instance.SetLevelObjectiveForOpenWorld(msg);
         // CarID defaults to 0 when unset and must index into player. The spawn point is chosen at
         // random.
-        int n = PlayerPrefs.GetInt("CarID");
         int spawnIndex = Random.Range(0, playerSpawnPosition.Length);
-        GameObject playerInstance = Instantiate(player[n], playerSpawnPosition[spawnIndex].position, playerSpawnPosition[spawnIndex].rotation);
+        GameObject playerInstance = Instantiate(player[PlayerPrefs.GetInt("CarID")], playerSpawnPosition[spawnIndex].position, playerSpawnPosition[spawnIndex].rotation);
 
         FindObjectOfType<vControlAimCanvas>().SetPlayer(playerInstance);
 

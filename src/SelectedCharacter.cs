@@ -7,7 +7,6 @@ public class SelectedCharacter : MonoBehaviour
     void Awake()
     {
         // CarID defaults to 0 and must index into players.
-        int n = PlayerPrefs.GetInt("CarID");
-        players[n].SetActive(true);
+        players[PlayerPrefs.GetInt("CarID")].SetActive(true);
     }
 }

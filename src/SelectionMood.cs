@@ -114,7 +114,7 @@ public class SelectionMood : MonoBehaviour {
             if (ao.progress == 0.9f)
             {
                 loadingRadial.fillAmount = 1;
-                loadingText.text = 100 + "%";
+                loadingText.text = "100%";
                 ao.allowSceneActivation = true;
             }
             yield return null;
@@ -131,7 +131,7 @@ public class SelectionMood : MonoBehaviour {
             loadingText.text = ((int)(ao.progress * 100)) + "%";
             if (ao.progress == 0.9f)
             {
-                loadingText.text = 100 + "%";
+                loadingText.text = "100%";
                 ao.allowSceneActivation = true;
             }
             yield return null;

@@ -15,9 +15,7 @@ public class TakeDamge : MonoBehaviour
         enemey.ActiveEnemy();
 
         enemey.canChase = true;
-        splineMove move = GetComponent<splineMove>();
-        move.Pause(20);
-        FindObjectOfType<HumanDeath>();
+        GetComponent<splineMove>().Pause(20);
 
         
     }
