@@ -5,7 +5,7 @@ using UnityEngine.Advertisements;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The menu jobs M1-M15, in CanvasScene.</summary>
+/// <summary>The menu screens of CanvasScene.</summary>
 public class MenuTests : Play
 {
     static void Reopen() => Engine.LoadNow("CanvasScene");
@@ -18,7 +18,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void M1_NameIsAskedOnFirstRunOnly()
+    public void NameIsAskedOnFirstRunOnly()
     {
         Do("wait 1");
         Assert.Equal("Enter Your Name !", TextOf("nameText"));
@@ -37,7 +37,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void M2_MenuAppliesSavedSettings()
+    public void MenuAppliesSavedSettings()
     {
         foreach (var (key, value) in new[] { ("Coins", 250), ("AmbientSound", 3), ("AmbientMusic", 1), ("Quality", 5), ("Resolution", 1080) })
             PlayerPrefs.SetInt(key, value);
@@ -52,7 +52,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void M2_OtherQualityAndResolutionValuesChangeNothing()
+    public void OtherQualityAndResolutionValuesChangeNothing()
     {
         PlayerPrefs.SetInt("Quality", 4);
         PlayerPrefs.SetInt("Resolution", 600);
@@ -67,7 +67,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void M3_WatchedUnityVideoPaysEachScreen()
+    public void WatchedUnityVideoPaysEachScreen()
     {
         Do("click OnOffManager SetActive CarSelect\nclick OnOffManager SetActive LevelSelect\nclick OnOffManager SetActive SelectionMood");
         foreach (var (screen, total) in new[] { ("MainMenu", "scoreText"), ("CarSelect", "TotalScore"), ("LevelSelect", "scoreText"), ("SelectionMood", "scoreText") })
@@ -88,7 +88,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void M3_AdmobVideoRaisesTheScreensFlagAndPaysOnce()
+    public void AdmobVideoRaisesTheScreensFlagAndPaysOnce()
     {
         Do("click OnOffManager SetActive CarSelect\nclick OnOffManager SetActive LevelSelect");
         foreach (string screen in new[] { "MainMenu", "CarSelect", "LevelSelect", "SelectionMood" })
@@ -103,7 +103,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void M3_NoVideoOpensTheNoVideoPanel()
+    public void NoVideoOpensTheNoVideoPanel()
     {
         NoUnityAds();
         RewardBasedVideoAd.Instance.Show();
@@ -113,7 +113,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void M4_InappResultShowsOnePanel()
+    public void InappResultShowsOnePanel()
     {
         string[] panels = { "unlockAll", "yesUnlockedAll", "removeAds", "yesRemoveAds", "inappFailed" };
         Do("click MainMenu ToggleObject unlockAll\nclick MainMenu InappFailed");
@@ -132,7 +132,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void M5_QuitAndLinks()
+    public void QuitAndLinks()
     {
         Assert.Equal("open URL: http://play.google.com/store/apps/details?id=" + Application.identifier, Do("click MainMenu RateUs"));
         Assert.EndsWith("id=com.other.game", Do("click MainMenu Promotion com.other.game"));
@@ -144,7 +144,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void M6_ShowHideHelpers()
+    public void ShowHideHelpers()
     {
         Do("click MainMenu ToggleObject HideItem");
         Assert.False(Shown("HideItem"));
@@ -167,7 +167,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void M7_BrowseCarsClampedAtBothEnds()
+    public void BrowseCarsClampedAtBothEnds()
     {
         Do("click OnOffManager SetActive CarSelect");
         Assert.Equal(3, Pref("Car0"));
@@ -188,7 +188,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void M8_BuyCarNeedsItsPriceInCoins()
+    public void BuyCarNeedsItsPriceInCoins()
     {
         PlayerPrefs.SetInt("Coins", 499);
         Do("click OnOffManager SetActive CarSelect\nclick CarSelect NextCar");
@@ -202,7 +202,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void M9_ChooseOnlyAnOwnedCar()
+    public void ChooseOnlyAnOwnedCar()
     {
         Do("click OnOffManager SetActive CarSelect\nclick CarSelect NextCar");
         Assert.Contains("vibrate", Do("click CarSelect SelectCar"));
@@ -214,7 +214,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void M10_PickAnUnlockedLevel()
+    public void PickAnUnlockedLevel()
     {
         PlayerPrefs.SetInt("LevelNum1", 3);
         PlayerPrefs.SetInt("Coins", 70);
@@ -233,7 +233,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void M10_OpenWorldAndUnlockAll()
+    public void OpenWorldAndUnlockAll()
     {
         Do("click LevelSelect UnLockAllLevels");
         Assert.Equal(20, Pref("LevelNum1"));
@@ -244,7 +244,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void M11_NightModeIsSavedAfterASettleAndShownAgain()
+    public void NightModeIsSavedAfterASettleAndShownAgain()
     {
         Do("click OnOffManager SetActive LevelSelect\ntoggle nightMode on\nclick LevelSelect SetNightMode");
         Assert.Equal(0, Pref("NightMode"));
@@ -256,7 +256,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void M12_BackButtonAdsGoRound()
+    public void BackButtonAdsGoRound()
     {
         LevelSelect.adsCounter = 0;
         string Back() => Do("click LevelSelect AdsOnBackButton");
@@ -276,7 +276,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void M13_ModeScreenLoadsOnlyItsLevelWithAnOwnedCar()
+    public void ModeScreenLoadsOnlyItsLevelWithAnOwnedCar()
     {
         PlayerPrefs.SetInt("Coins", 40);
         Do("click OnOffManager SetActive SelectionMood");
@@ -295,7 +295,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void M14_SensitivityIsRoundedSavedAndLabelled()
+    public void SensitivityIsRoundedSavedAndLabelled()
     {
         Do("slide slider 2.6\nclick SenstivitySettings Test");
         Assert.Equal((3, "Normal"), (Pref("Senstivity"), TextOf("settingText")));
@@ -307,7 +307,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void M15_ControlButtonsClick()
+    public void ControlButtonsClick()
     {
         Do("click CarControlsSettings SteeringControls\nclick CarControlsSettings TiltControl\nclick CarControlsSettings ButtonsControls");
         Assert.Equal(3, Get<AudioSource>("buttonAudioSource").played.Count);

@@ -4,13 +4,13 @@ using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
 
-/// <summary>The playing jobs P1-P14, in MainLevel, MainLevelNight and Level Selection.</summary>
+/// <summary>Playing, in MainLevel, MainLevelNight and Level Selection.</summary>
 public class PlayingTests : Play
 {
     static GameStateManager Game => GameStateManager.instance;
 
     [Fact]
-    public void P1_LevelStartShowsTheChosenLevelsObjective()
+    public void LevelStartShowsTheChosenLevelsObjective()
     {
         PlayerPrefs.SetInt("AmbientSound", 3);
         Level(3);
@@ -26,7 +26,7 @@ public class PlayingTests : Play
     }
 
     [Fact]
-    public void P1_TestingBuildAndCutScenes()
+    public void TestingBuildAndCutScenes()
     {
         PlayerPrefs.SetInt("LevelMode", 3);
         Engine.Build = scene =>
@@ -48,7 +48,7 @@ public class PlayingTests : Play
     }
 
     [Fact]
-    public void P2_OkSpawnsTheChosenCarAndStartsTheTimer()
+    public void OkSpawnsTheChosenCarAndStartsTheTimer()
     {
         PlayerPrefs.SetInt("CarID", 2);
         Level(2);
@@ -68,7 +68,7 @@ public class PlayingTests : Play
     }
 
     [Fact]
-    public void P2_UntimedLevelsAndEnemyWaves()
+    public void UntimedLevelsAndEnemyWaves()
     {
         Level(3);
         Do("click GameStateManager SkipCutScene");
@@ -80,7 +80,7 @@ public class PlayingTests : Play
     }
 
     [Fact]
-    public void P3_CountdownSoundsTheAlarmOnceThenFails()
+    public void CountdownSoundsTheAlarmOnceThenFails()
     {
         Level(0);
         Do("click GameStateManager OkButton");
@@ -99,7 +99,7 @@ public class PlayingTests : Play
     }
 
     [Fact]
-    public void P4_FinishWinsTheLevel()
+    public void FinishWinsTheLevel()
     {
         PlayerPrefs.SetInt("RateGame", 3);
         Level(4);
@@ -118,7 +118,7 @@ public class PlayingTests : Play
     }
 
     [Fact]
-    public void P4_EnemyLevelIsWonFiveSecondsAfterTheLastEnemy()
+    public void EnemyLevelIsWonFiveSecondsAfterTheLastEnemy()
     {
         Level(5);
         Do("click GameStateManager OkButton");
@@ -131,7 +131,7 @@ public class PlayingTests : Play
     }
 
     [Fact]
-    public void P9_RateScreenEveryThirdWinUntilRated()
+    public void RateScreenEveryThirdWinUntilRated()
     {
         GameStateManager.rateScreenCounter = 1;
         Level(0);
@@ -150,7 +150,7 @@ public class PlayingTests : Play
     }
 
     [Fact]
-    public void P4_OnlyTheHighestLevelUnlocksTheNext()
+    public void OnlyTheHighestLevelUnlocksTheNext()
     {
         Level(2);
         PlayerPrefs.SetInt("LevelNum1", 5);
@@ -163,7 +163,7 @@ public class PlayingTests : Play
     }
 
     [Fact]
-    public void P5_PlaneLosesTheLevel()
+    public void PlaneLosesTheLevel()
     {
         Level(2);
         Do("click GameStateManager OkButton\nwait 1\nenter levels[2] plane");
@@ -172,7 +172,7 @@ public class PlayingTests : Play
     }
 
     [Fact]
-    public void P6_PauseAndEndButtons()
+    public void PauseAndEndButtons()
     {
         Level(0);
         Do("click GameStateManager PauseGame");
@@ -191,7 +191,7 @@ public class PlayingTests : Play
     }
 
     [Fact]
-    public void P7_PauseMenuSoundToggles()
+    public void PauseMenuSoundToggles()
     {
         Level(0);
         Do("toggle ambientSound on\nclick GameStateManager Set_AmbientSound\ntoggle ambientMusic off\nclick GameStateManager Set_AmbientMusic");
@@ -203,7 +203,7 @@ public class PlayingTests : Play
     }
 
     [Fact]
-    public void P8_RewardedVideosInPlay()
+    public void RewardedVideosInPlay()
     {
         Level(3);
         Do("click GameStateManager PlayRewardVideos");
@@ -219,7 +219,7 @@ public class PlayingTests : Play
     }
 
     [Fact]
-    public void P8_AdmobRewardsAndNoVideo()
+    public void AdmobRewardsAndNoVideo()
     {
         Level(3);
         foreach (int coins in new[] { 100, 600, 850 })
@@ -239,7 +239,7 @@ public class PlayingTests : Play
     }
 
     [Fact]
-    public void P10_RunnerShowsTheMessageForFourSeconds()
+    public void RunnerShowsTheMessageForFourSeconds()
     {
         Level(1);
         Do("enter levels[1] Runner");
@@ -252,7 +252,7 @@ public class PlayingTests : Play
     }
 
     [Fact]
-    public void P11_OpenWorldSpawnsTheCarAtASpawnPoint()
+    public void OpenWorldSpawnsTheCarAtASpawnPoint()
     {
         PlayerPrefs.SetInt("CarID", 1);
         Level(0, 0);
@@ -266,7 +266,7 @@ public class PlayingTests : Play
     }
 
     [Fact]
-    public void P12_MissionTriggerOffersTheNextMission()
+    public void MissionTriggerOffersTheNextMission()
     {
         Level(0, 0, 4);
         Do("enter MissionLoader " + Car);
@@ -284,7 +284,7 @@ public class PlayingTests : Play
     }
 
     [Fact]
-    public void P12_ObjectiveFollowsProgress()
+    public void ObjectiveFollowsProgress()
     {
         foreach (var (progress, levelId) in new[] { (0, 0), (1, 0), (2, 1), (10, 9), (11, -1) })
         {
@@ -296,7 +296,7 @@ public class PlayingTests : Play
     }
 
     [Fact]
-    public void P13_LevelTriggerReloadsTheOpenWorld()
+    public void LevelTriggerReloadsTheOpenWorld()
     {
         Level(0, 0);
         Do("enter LoadLevelInOpenWorld " + Car);
@@ -306,7 +306,7 @@ public class PlayingTests : Play
     }
 
     [Fact]
-    public void P14_LevelSelectionWorldShowsTheChosenCar()
+    public void LevelSelectionWorldShowsTheChosenCar()
     {
         PlayerPrefs.SetInt("CarID", 3);
         PlayerPrefs.SetInt("CarLevelID", 1);

@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityEngine.AI;
 using Xunit;
 
-/// <summary>The enemy and pedestrian jobs E1-E5 and the screen helpers H1-H6.</summary>
+/// <summary>Enemies, pedestrians and the screen helpers.</summary>
 public class WorldTests : Play
 {
     static EnemyAI Enemy => Get<EnemyAI>("EnemyAI");
@@ -18,7 +18,7 @@ public class WorldTests : Play
     static void Fight() => Do("click GameStateManager OkButton");
 
     [Fact]
-    public void E1_EnemyWalksChasesAndShootsByDistance()
+    public void EnemyWalksChasesAndShootsByDistance()
     {
         Level(0);
         Do("wait 0.5");
@@ -44,7 +44,7 @@ public class WorldTests : Play
     }
 
     [Fact]
-    public void E2_EnemyFiresABulletAtThePlayer()
+    public void EnemyFiresABulletAtThePlayer()
     {
         Level(0);
         Fight();
@@ -62,7 +62,7 @@ public class WorldTests : Play
     }
 
     [Fact]
-    public void E3_EnemyIsHurtThenKilled()
+    public void EnemyIsHurtThenKilled()
     {
         Level(0);
         Fight();
@@ -82,7 +82,7 @@ public class WorldTests : Play
     }
 
     [Fact]
-    public void E4_EnemyBulletHurtsThePlayerThenGoes()
+    public void EnemyBulletHurtsThePlayerThenGoes()
     {
         Level(0);
         Fight();
@@ -96,7 +96,7 @@ public class WorldTests : Play
     }
 
     [Fact]
-    public void E5_PedestrianIsThrownOnce()
+    public void PedestrianIsThrownOnce()
     {
         Level(0, 0);
         var body = Get<Rigidbody>("HumanDeath");
@@ -111,7 +111,7 @@ public class WorldTests : Play
     }
 
     [Fact]
-    public void E5_HittersThrowThePedestrianAwayFromThemOnce()
+    public void HittersThrowThePedestrianAwayFromThemOnce()
     {
         foreach (var (hitter, contact, sounds) in new[] { ("Motorcycle", "hit", 1), ("PoliceCar", "hit", 1), ("CarTraffic", "enter", 0) })
         {
@@ -124,7 +124,7 @@ public class WorldTests : Play
     }
 
     [Fact]
-    public void H1_FpsCounterIsSmoothed()
+    public void FpsCounterIsSmoothed()
     {
         Level(0, 0);
         Do("wait 4");
@@ -136,7 +136,7 @@ public class WorldTests : Play
     }
 
     [Fact]
-    public void H2_CameraFollowsBehindAndAbove()
+    public void CameraFollowsBehindAndAbove()
     {
         Level(0, 0);
         Do("move target 10 0 10\nwait 5");
@@ -149,7 +149,7 @@ public class WorldTests : Play
     }
 
     [Fact]
-    public void H3_TurntableOrbitsTheOrigin()
+    public void TurntableOrbitsTheOrigin()
     {
         Do("wait 1");
         Vector3 at = Obj("RotateCustom").transform.position;
@@ -158,7 +158,7 @@ public class WorldTests : Play
     }
 
     [Fact]
-    public void H4_ReturnSavesNumberedScreenshots()
+    public void ReturnSavesNumberedScreenshots()
     {
         Level(0, 0);
         Assert.Equal("screenshot: Screen0.png", Do("key Return"));
@@ -171,7 +171,7 @@ public class WorldTests : Play
     }
 
     [Fact]
-    public void H5_DebugKeys()
+    public void DebugKeys()
     {
         Level(2);
         Do("key KeypadEnter");
@@ -182,7 +182,7 @@ public class WorldTests : Play
     }
 
     [Fact]
-    public void H6_TextIsTypedLetterByLetter()
+    public void TextIsTypedLetterByLetter()
     {
         Level(0, 0);
         Do("click objectiveTextTyper StartTexting Hello there");
