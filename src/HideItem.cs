@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Events;
 
 /// <summary>
 /// Hides its own GameObject rather than destroying it, so the object can later be reactivated.

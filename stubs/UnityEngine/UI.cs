@@ -29,9 +29,3 @@ namespace UnityEngine.UI
         public string text = "";
     }
 }
-
-// Named by two scripts' using lines; they use nothing from it, but a namespace needs a type to exist.
-namespace UnityEngine.Events
-{
-    public class UnityEvent { }
-}
